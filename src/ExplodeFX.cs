@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class ExplodeFX : EffectAbstract
+{
+    private ParticleSystem ps;
+
+    private void Awake()
+    {
+        ps = GetComponent<ParticleSystem>();
+    }
+
+    public override bool IsActive()
+    {
+        if (ps == null)
+        {
+            ps = GetComponent<ParticleSystem>();
+        }
+
+        return !ps.isStopped;
+    }
+
+    public override void Active(Vector3 pos)
+    {
+        gameObject.active = true;
+        transform.position = pos;
+        ps.startColor = Color.black;
+        ps.Play();
+    }
+
+    public override void Active(Vector3 pos, Color color)
+    {
+        Active(pos);
+        ps.startColor = color;
+    }
+}
