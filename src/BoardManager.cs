@@ -355,12 +355,12 @@ public class BoardManager : MonoBehaviour
         for (int i = 0; i < list.Count; i++)
         {
             Piece p = list[i];
-            GridSpot gs = grid[p.x + 25, p.y + 25, p.r];
 
             // A piece outside the 50x50 grid or with r outside 0..3 throws on the index; the error
             // is logged and the placement refused.
             try
             {
+                GridSpot gs = grid[p.x + 25, p.y + 25, p.r];
                 if (gs != null && !gs.isNull && !gs.isUsing && gs.piece == null)
                 {
                     spots.Add(gs);

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Flies coin icons from a start point to the coin counter and adds one coin as each icon lands.
+/// Flies prize icons from a start point to the counter and grants one of the prize as each icon lands.
 /// Icons are pooled under the holder and reused between runs.
 /// </summary>
 public class RewardEffect : MonoBehaviour
@@ -81,14 +81,14 @@ public class RewardEffect : MonoBehaviour
 
     IEnumerator DoGenerate(int amount, PrizeType type, Vector3 from, Vector3 toPos, bool quick) {
         // The total spawn time is fixed, so the gap shrinks as the count grows. For example, 10
-        // coins not quick gives 0.9 / 10 = 0.09 s between spawns.
+        // icons not quick gives 0.9 / 10 = 0.09 s between spawns.
         float time = quick ? .3f : .9f;
         time /= amount;
         sparkPsTransform.localPosition = from;
         sparkPs2Transform.localPosition = toPos;
         for(int i = 0; i < amount; i++) {
             Get(i);
-            StartCoroutine(DoPopUp(i, from, toPos));
+            StartCoroutine(DoPopUp(i, type, from, toPos));
             yield return new WaitForSeconds(time);
         }
         isActive = false;
@@ -105,8 +105,9 @@ public class RewardEffect : MonoBehaviour
 		return u*u*a + 2*u*t*b + tt*o;
     }
 
-    IEnumerator DoPopUp(int index, Vector3 from, Vector3 toPos) {
+    IEnumerator DoPopUp(int index, PrizeType type, Vector3 from, Vector3 toPos) {
         Transform t = listTransform[index];
+        listImg[index].sprite = iconSprites[(int)type];
         t.gameObject.SetActive(true);
         // Scatters the start by up to 25 units so icons don't stack.
         t.localPosition = from + (Vector3)Random.insideUnitCircle * 25f;
@@ -143,8 +144,8 @@ public class RewardEffect : MonoBehaviour
             yield return null;
         }
 
-        // Adds one coin per landed icon, not per run.
-        CoinManager.Instance.SetCoin(1);
+        // Grants one of the prize per landed icon, not per run.
+        Controller.RewardHandler(1, type);
         // The int overload of Random.Range excludes its upper bound, so this picks one of values
         // 54 through 59.
         SFX sfx = (SFX)Random.Range(54, 60);

@@ -6,7 +6,7 @@ public class ThemeManager : MonoBehaviour
 {
     public static ThemeManager Instance;
     [SerializeField]
-    private GameTitle gameTitle;
+    private LoadingGameTitle gameTitle;
     [SerializeField]
     private List<UIComponent> components;
     /// <summary>
