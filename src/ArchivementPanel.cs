@@ -72,8 +72,8 @@ public class ArchivementPanel : Panel {
 			RectTransformUtility.ScreenPointToLocalPointInRectangle(myCanvas.transform as RectTransform  ,  Input.mousePosition ,myCanvas.worldCamera  , out pos );
 			
 			RewardEffect.Instance.SetUp( prizeAmounts[1] , prizeTypes[1] , pos , new Vector3( 72,268 )   , false);
-			PrefInfo.SetArchivementLevel( archivement.id , 0 );
 			archivement.level ++;
+			PrefInfo.SetArchivementLevel( archivement.id , archivement.level );
 			button.UpdateArchivement();
 			Invoke("ResetCollect" , 0.8f);
 		}

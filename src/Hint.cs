@@ -53,6 +53,7 @@ public class Hint : MonoBehaviour
     {
         try
         {
+            currentHint = currentHint == null ? list[0] : currentHint.next;
             for (HintSegment item = list[0]; item != currentHint.next; item = item.next)
             {
                 item.Active();

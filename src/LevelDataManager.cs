@@ -45,6 +45,7 @@ public class LevelDataManager : MonoBehaviour
 
         objectDatas[1] = temp2;
 
+        JsonMapper.RegisterExporter<GameObject>((obj, writer) => writer.Write(obj.name));
         Debug.Log(JsonMapper.ToJson(objectDatas));
 
         main.SetActive(false);

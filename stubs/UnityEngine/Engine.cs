@@ -240,7 +240,7 @@ namespace UnityEngine
         {
             for (Type t = type; t != typeof(Component) && t != typeof(MonoBehaviour) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(Fields))
-                    if (IsEngineType(t) || (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsInitOnly && !f.IsNotSerialized && Serializable(f.FieldType))
+                    if (IsEngineType(t) || (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && Serializable(f.FieldType))
                         yield return f;
         }
 
