@@ -10,7 +10,7 @@ namespace Example
         {
             Scenes.Register();
             Host.LoadScene(args.Length > 0 ? int.Parse(args[0]) : 0);
-            Host.Frame();
+            Host.Frame(3);
             string line;
             while ((line = Console.ReadLine()) != null)
                 foreach (string output in Commands.Run(line)) Console.WriteLine(output);
