@@ -272,7 +272,7 @@ public class Block : MonoBehaviour  {
 			if (collider!=null)
 				collider.points = defaultColliderPoints;
 
-		} else {
+		} else if (canMove) {
 			Stock(stockPos);
 		}
 

@@ -16,7 +16,7 @@ public class GameUI : MonoBehaviour
 
     public HintPanel hintPanel_Stuck;
     /// <summary>
-    /// Off while the stuck hint panel is open; HintPanel.Deactive turns it back on.
+    /// Off while the stuck hint panel is open, so it is not opened again; HintPanel.Deactive turns it back on.
     /// </summary>
     public bool canPress = true;
 
@@ -62,13 +62,11 @@ public class GameUI : MonoBehaviour
     /// </summary>
     public void Hint()
     {
-        if (!canPress)
-            return;
         if (HintManager.Instance.UseHint())
         {
             UpdateHintAndSkipInfo();
         }
-        else
+        else if (canPress)
         {
             canPress = false;
             hintPanel_Stuck.Active();
