@@ -240,7 +240,7 @@ namespace Example
 
             // Shop and purchases.
             var shop = Panel<ShopPanel>("ShopPanel", canvas);
-            var freeHint = Obj("FreeHintPage", shop);
+            var freeHint = Obj("FreeHintPage", shop, false);
             Btn("FreeHintButton", freeHint, "FREE HINT", shop.FreeHint);
             var freeGift = Obj("FreeGiftPage", shop);
             Btn("FreeGiftButton", freeGift, "FREE GIFT", shop.FreeGift);
