@@ -333,6 +333,7 @@ namespace Example
             var menuObject = Obj("Menu", canvas);
             var menu = Add<MenuController>(menuObject, ("firstLevel", Levels()), ("levelText", Label("MenuLevelText", menuObject.transform, "", 0, 1)),
                 ("spinBadge", Img("SpinBadge", menuObject.transform, Color.red).gameObject), ("exit", exit));
+            Label("SpinBadgeText", Host.Find("SpinBadge"), "NEW");
             Add<SwipeHandler>(menuObject, ("maxDistance", 2f), ("time", 0.3f), ("top", 8f), ("above", -8f));
             var menuTitle = Title(menuObject.transform);
             Btn("PlayButton", menuObject.transform, "PLAY", menu.Play);
