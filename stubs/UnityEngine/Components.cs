@@ -18,7 +18,6 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
         public Color GetPixel(int x, int y) => pixels[Math.Clamp(y, 0, height - 1) * width + Math.Clamp(x, 0, width - 1)];
         public void SetPixel(int x, int y, Color c) { pixels[y * width + x] = c; }
-        public void Apply() { }
     }
 
     public class Material : Object
@@ -91,7 +90,6 @@ namespace UnityEngine
         public bool isStopped => Time.time >= stopsAt;
         public bool isPlaying => !isStopped;
         public void Play() { stopsAt = Time.time + duration; }
-        public void Stop() { stopsAt = -1; }
     }
 
     public class AudioSource : Behaviour
@@ -103,7 +101,6 @@ namespace UnityEngine
         /// <summary>What the source played last, as a listener would hear it (not Unity API).</summary>
         public AudioClip lastPlayed;
         public void Play() { isPlaying = true; lastPlayed = clip; }
-        public void Stop() { isPlaying = false; }
         public void PlayOneShot(AudioClip oneShot, float volumeScale = 1) { lastPlayed = oneShot; }
     }
 

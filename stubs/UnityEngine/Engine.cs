@@ -31,14 +31,12 @@ namespace UnityEngine
         public static float deltaTime => Engine.FrameTime;
         public static float time => (float)Engine.time;
         public static float timeSinceLevelLoad => (float)(Engine.time - Engine.levelLoadTime);
-        public static int frameCount => Engine.frame;
     }
 
     internal static class Engine
     {
         public const float FrameTime = 1f / 60f;
         public static double time, levelLoadTime;
-        public static int frame;
         public static readonly List<Transform> roots = new List<Transform>();
         public static List<Coroutine> routines = new List<Coroutine>();
         public static List<(MonoBehaviour owner, string method, double at)> invokes = new List<(MonoBehaviour, string, double)>();
@@ -168,7 +166,6 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            frame++;
             time += FrameTime;
             Input.BeginFrame();
             var behaviours = All().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();

@@ -156,11 +156,9 @@ namespace UnityEngine
             if (!c.done) Engine.routines.Add(c);
             return c;
         }
-        public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
         public void StopAllCoroutines() { foreach (var c in Engine.routines) if (c.owner == this) c.done = true; }
         public void Invoke(string methodName, float time) =>
             Engine.invokes.Add((this, methodName, Engine.time + time));
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class Transform : Component, IEnumerable
@@ -238,7 +236,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public int GetSiblingIndex() => parent == null ? Engine.roots.IndexOf(this) : parent.children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {
             var list = parent == null ? Engine.roots : parent.children;
@@ -255,7 +252,6 @@ namespace UnityEngine
     }
 
     public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { }

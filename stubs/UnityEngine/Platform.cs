@@ -35,7 +35,6 @@ namespace UnityEngine
         public static Vector3 mousePosition => fingerAt;
         public static bool GetMouseButtonDown(int button) => button == 0 && pressedThisFrame;
         public static bool GetMouseButton(int button) => button == 0 && (fingerDown || releasedThisFrame);
-        public static bool GetMouseButtonUp(int button) => button == 0 && releasedThisFrame;
         public static int touchCount => fingerDown || releasedThisFrame ? 1 : 0;
         public static Touch GetTouch(int index) => new Touch
         {
@@ -103,7 +102,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5;
-        public bool orthographic = true;
 
         public static Camera main => Engine.All().Where(g => g.activeInHierarchy)
             .SelectMany(g => g.components.OfType<Camera>()).FirstOrDefault(c => c.enabled);
@@ -141,7 +139,6 @@ namespace UnityEngine
             Console.WriteLine(line);
         }
         public static void Log(object message) => Write(message?.ToString() ?? "Null");
-        public static void LogWarning(object message) => Write("WARNING: " + message);
         public static void LogError(object message) => Write("ERROR: " + message);
         public static void LogException(Exception e) => Write("ERROR: " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n').FirstOrDefault()?.Trim());
     }
@@ -170,7 +167,6 @@ namespace UnityEngine
 
         public static void Save() => File.WriteAllText(loadedFrom, JsonSerializer.Serialize(Values));
         public static void DeleteAll() { Values.Clear(); Save(); }
-        public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void SetInt(string key, int value) => Set(key, value.ToString());
         public static int GetInt(string key, int defaultValue = 0) => int.TryParse(Get(key), out var v) ? v : defaultValue;
         public static void SetFloat(string key, float value) => Set(key, value.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
