@@ -302,7 +302,7 @@ namespace UnityEngine
 
         static GameObject CloneObjects(GameObject source, Transform parent, Dictionary<object, object> map, List<(Component, Component)> pairs)
         {
-            var copy = new GameObject(source.name) { selfActive = source.selfActive, tag = source.tag };
+            var copy = new GameObject(source.name) { selfActive = source.selfActive };
             map[source] = copy;
             Transform t = copy.transform, s = source.transform;
             map[s] = t;
