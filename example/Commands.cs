@@ -50,6 +50,7 @@ namespace Example
         {
             if (args.Length == 0)
             {
+                if (!target.activeInHierarchy) throw new ArgumentException(target.name + " is not shown");
                 target.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
                 return;
             }
@@ -71,6 +72,7 @@ namespace Example
         static object Convert(string word, Type type) =>
             type.IsEnum ? Enum.Parse(type, word, true)
             : type == typeof(string) ? word
+            : type == typeof(TimeSpan) ? TimeSpan.Parse(word, CultureInfo.InvariantCulture)
             : System.Convert.ChangeType(word, type, CultureInfo.InvariantCulture);
     }
 }

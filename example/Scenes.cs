@@ -109,6 +109,8 @@ namespace Example
                 Block(pair, -2, 2, 2, false),
                 Block(pair, 1, 2, 1, true, rotate: true, r: 1),
                 Block(corner, 0, -1, 5, true, move: true, rotate: true, stockX: 0, stockY: -5));
+            second.tutorial = true;
+            second.fromTutorial = second.toTutorial = new Vector3(1, 2);
             var first = Level(1, second, Block(pair, 0, 0, 0, true, move: true, stockX: 0, stockY: -4));
             first.tutorial = true;
             first.fromTutorial = new Vector3(0, -4);

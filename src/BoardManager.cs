@@ -356,7 +356,7 @@ public class BoardManager : MonoBehaviour
         {
             Piece p = list[i];
 
-            // A piece outside the 50x50 grid or with r outside 0..3 throws on the index; the error
+            // A piece outside the 50x50 grid throws on the index; the error
             // is logged and the placement refused.
             try
             {

@@ -63,7 +63,7 @@ public class Piece : MonoBehaviour
 
         x = Mathf.RoundToInt(_transform.position.x+offX);
         y = Mathf.RoundToInt(_transform.position.y +offY);
-        r = Mathf.RoundToInt(_transform.eulerAngles.z / 90f);
+        r = Mathf.RoundToInt(_transform.eulerAngles.z / 90f) % 4;
     }
     
     public void Set() {
@@ -73,7 +73,7 @@ public class Piece : MonoBehaviour
 
         x = Mathf.RoundToInt(_transform.position.x);
         y = Mathf.RoundToInt(_transform.position.y);
-        r = Mathf.RoundToInt(_transform.eulerAngles.z / 90f);
+        r = Mathf.RoundToInt(_transform.eulerAngles.z / 90f) % 4;
     }
 
     public override string ToString() {

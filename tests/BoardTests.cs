@@ -66,7 +66,6 @@ public class BoardTests : GameTest
         Assert.Equal(new Vector3(0, -5), Block(2).position);
         Assert.True(Block(2).localScale.x < 0.75f);
         Assert.True(Block(2).Find("Spin").gameObject.activeSelf);
-        Assert.False(IsActive("Hand"));
     }
 
     [Fact]
@@ -79,13 +78,14 @@ public class BoardTests : GameTest
         Assert.True(path.All(p => p.x == 0) && path.Min(p => p.y) < -3 && path.Max(p => p.y) == 0);
         Run("down 3 3", "up");
         Assert.False(IsActive("Hand"));
-        var level = GameController.Instance.selectedLevelData;
-        level.toTutorial = level.fromTutorial;
         Run("key escape", "wait 1");
+        Swipe(-1);
         Play();
-        Assert.Equal(level.fromTutorial, Host.Find("Hand").transform.position);
+        Assert.Equal(new Vector3(1, 2), Host.Find("Hand").transform.position);
         Run("wait 0.2");
         Assert.True(Host.Find("Hand").transform.localScale.x > 1);
+        Run("down 1 2", "up");
+        Assert.False(IsActive("Hand"));
     }
 
     [Fact]
@@ -153,7 +153,8 @@ public class BoardTests : GameTest
         Load(1);
         Swipe(-1);
         Play();
-        Tap(0, -5);
+        Run("down 0 -5", "up", "down 0 -5", "move 0 -3", "wait 0.2", "up", "wait 0.3");
+        Assert.False(LoggedErrors);
         Assert.Equal(270, Block(2).GetComponent<Block>().pieces[0].transform.parent.localEulerAngles.z);
         Assert.Equal(new Vector3(0, -5), Block(2).position);
         Drag(0, -5, 0, -2.5f);
@@ -214,9 +215,12 @@ public class BoardTests : GameTest
         Run("key escape", "wait 0.5");
         Assert.True(IsActive("Menu") && !IsActive("Game"));
         Play();
+        Assert.StartsWith("error:", Run("press HomeButton").Single());
+        Tap(1, 2);
+        Drag(0, -5, 0, -2.5f);
         Run("press HomeButton", "wait 0.5");
         Assert.True(IsActive("Menu") && !IsActive("Game"));
-        Assert.True(Shows("LEVEL 2"));
+        Assert.True(Shows("LEVEL 3"));
     }
 
     [Fact]

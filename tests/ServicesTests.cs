@@ -197,9 +197,10 @@ public class ServicesTests : GameTest
     public void NotificationsAreSetCancelledAndAllCancelledAtStart()
     {
         Load(1);
-        LocalNotificationManager.Instance.Set(1, TimeSpan.FromHours(24), "Come back", "New levels", Color.white);
+        Run("press LocalNotificationManager Set 1 1.00:00:00 Come");
         LocalNotificationManager.Instance.Set(2, TimeSpan.FromHours(48), "Miss you", "", Color.white);
         Assert.Equal(new[] { 1, 2 }, NotificationManager.Scheduled.Select(n => n.Id).OrderBy(i => i));
+        Assert.Equal(TimeSpan.FromDays(1), NotificationManager.Scheduled.First(n => n.Id == 1).Delay);
         Run("press LocalNotificationManager Cancel 1");
         Assert.Equal("Miss you", NotificationManager.Scheduled.Single().Title);
         Load(1);
