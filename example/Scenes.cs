@@ -350,7 +350,7 @@ namespace Example
             var themed = new List<UIComponent>
             {
                 Add<UIComponent>(background.gameObject, ("image", background), ("sprites", Sprites("day", "night")),
-                    ("colorsForSprite", new[] { Color.white, new Color(0.3f, 0.27f, 0.27f) })),
+                    ("colorsForSprite", new[] { Color.clear, new Color(0.3f, 0.27f, 0.27f) })),
                 Add<UIComponent>(menuTitle.transform.parent.Find("TitleText").gameObject, ("text", menuTitle.transform.parent.Find("TitleText").GetComponent<Text>()),
                     ("colors", new[] { Color.black, Color.white }), ("fonts", new[] { new Font { name = "day" }, new Font { name = "night" } })),
             };

@@ -71,7 +71,7 @@ public class ArchivementPanel : Panel {
 			Vector2 pos;
 			RectTransformUtility.ScreenPointToLocalPointInRectangle(myCanvas.transform as RectTransform  ,  Input.mousePosition ,myCanvas.worldCamera  , out pos );
 			
-			RewardEffect.Instance.SetUp( prizeAmounts[1] , prizeTypes[1] , pos , new Vector3( 72,268 )   , false);
+			RewardEffect.Instance.SetUp( prizeAmounts[0] , prizeTypes[0] , pos , new Vector3( 72,268 )   , false);
 			archivement.level ++;
 			PrefInfo.SetArchivementLevel( archivement.id , archivement.level );
 			button.UpdateArchivement();

@@ -575,9 +575,7 @@ public class GridSpot
         Color c = mainColor;
         c.a = 0f;
 
-        currentColor = sr.color;
-
-        while (sr.color.a < 0.5f)
+        while (c.a < 0.5f)
         {
             // Lerps towards 0.51 rather than 0.5 so alpha actually crosses the loop's 0.5
             // threshold instead of only approaching it.
@@ -587,6 +585,9 @@ public class GridSpot
         }
 
         sr.color = c;
+
+        // Stores the revealed colour so that removing a shadow later brings the hint back.
+        currentColor = c;
     }
 
     /// <summary>

@@ -82,7 +82,7 @@ public class LevelDataEditor : MonoBehaviour {
             newCurrentBlock.transform.localPosition = pos;
 
             blocks.Add(newCurrentBlock);
-            totalBLockText.text = "TOTAL BLOCK: " + totalBlock++;
+            totalBLockText.text = "TOTAL BLOCK: " + ++totalBlock;
             pieceList.Clear();
         }
         if(Input.GetKeyDown(KeyCode.S)) {
@@ -92,7 +92,7 @@ public class LevelDataEditor : MonoBehaviour {
             tempT.SetActive(true);
             pieces.Add(tempT);
             pieceList.Add(tempT.GetComponent<Piece>());
-            totalPieceText.text = "TOTAL PIECE: " + totalPiece++;
+            totalPieceText.text = "TOTAL PIECE: " + ++totalPiece;
         }
         if(Input.GetKeyDown(KeyCode.D)) {
             GameObject tempT = Instantiate(piecePrefab, newCurrentBlock.transform);
@@ -100,7 +100,7 @@ public class LevelDataEditor : MonoBehaviour {
             tempT.transform.eulerAngles = new Vector3(0, 0, 90);
             tempT.SetActive(true);
             pieces.Add(tempT);
-            totalPieceText.text = "TOTAL PIECE: " + totalPiece++;
+            totalPieceText.text = "TOTAL PIECE: " + ++totalPiece;
             pieceList.Add(tempT.GetComponent<Piece>());
         }
         if(Input.GetKeyDown(KeyCode.W)) {
@@ -109,7 +109,7 @@ public class LevelDataEditor : MonoBehaviour {
             tempT.transform.eulerAngles = new Vector3(0, 0, 180);
             tempT.SetActive(true);
             pieces.Add(tempT);
-            totalPieceText.text = "TOTAL PIECE: " + totalPiece++;
+            totalPieceText.text = "TOTAL PIECE: " + ++totalPiece;
             pieceList.Add(tempT.GetComponent<Piece>());
         }
         if(Input.GetKeyDown(KeyCode.A)) {
@@ -118,7 +118,7 @@ public class LevelDataEditor : MonoBehaviour {
             tempT.transform.eulerAngles = new Vector3(0, 0, 270);
             tempT.SetActive(true);
             pieces.Add(tempT);
-            totalPieceText.text = "TOTAL PIECE: " + totalPiece++;
+            totalPieceText.text = "TOTAL PIECE: " + ++totalPiece;
             pieceList.Add(tempT.GetComponent<Piece>());
         }
         if(Input.GetKeyDown(KeyCode.H)) {
@@ -157,7 +157,8 @@ public class LevelDataEditor : MonoBehaviour {
                 if (countB < colors.Length) {
                     colors[countB] = picker.Color;
                     countB++;
-                } else {
+                }
+                if (countB >= colors.Length) {
                     countB = 0;
                     countA++;
                 }
@@ -223,7 +224,7 @@ public class LevelDataEditor : MonoBehaviour {
         } catch {
 
         }
-        for(int i=0; i < pieceList.Count; i++) {
+        for(int i=0; i < pieceList.Count && i < colorList.Count; i++) {
             pieceList[i].GetComponentInChildren<SpriteRenderer>().color = colorList[i];
         }
        

@@ -26,20 +26,18 @@ public class UIComponent : MonoBehaviour
             // colorsForSprite is read at each sprites index here, so it must be at least as long
             // as sprites.
             for(int i = 0; i < sprites.Length; ++i){
-                if(sprites[i] == null){
+                if(sprites[i] == null)
                     sprites[i] = image.sprite;
-                    if(colorsForSprite[i].a == 0)
-                        colorsForSprite[i] = image.color;
-                }
+                if(colorsForSprite[i].a == 0)
+                    colorsForSprite[i] = image.color;
             }
         }
         if(sr != null){
             for(int i = 0; i < sprites.Length; ++i){
-                if(sprites[i] == null){
+                if(sprites[i] == null)
                     sprites[i] = sr.sprite;
-                    if(colorsForSprite[i].a == 0)
-                        colorsForSprite[i] = sr.color;
-                }
+                if(colorsForSprite[i].a == 0)
+                    colorsForSprite[i] = sr.color;
             }
         }
         if(text != null){

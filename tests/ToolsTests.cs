@@ -14,14 +14,15 @@ public class ToolsTests : GameTest
         for (int i = 0; i < 3; i++) Run("press PlayButton", "wait 1.5", "key escape", "wait 1");
         Run("press AchievementButton", "wait 0.5");
         Assert.True(Shows("3/3"));
+        int skips = PrefInfo.GetTotalSkip();
         Run("press Achievement2Collect", "wait 3");
-        Assert.Equal(30, PrefInfo.GetCoin());
+        Assert.Equal((0, skips + 1), (PrefInfo.GetCoin(), PrefInfo.GetTotalSkip())); // the first prize
         Assert.True(Shows("Play 6 games"));
         Load(1);
         Run("press AchievementButton", "wait 0.5", "press Achievement2Collect", "wait 3");
         Assert.True(Shows("3/6"));
         Assert.Equal("notUnlocked", LastSound.name);
-        Assert.Equal(30, PrefInfo.GetCoin());
+        Assert.Equal(skips + 1, PrefInfo.GetTotalSkip());
         Assert.False(LoggedErrors);
     }
 
@@ -107,12 +108,13 @@ public class ToolsTests : GameTest
         Assert.True(Shows("20/20"));
         Assert.True(Shows("1/2"));
         Assert.True(Shows("1/3"));
+        int hints = PrefInfo.GetTotalHint();
         Run("press Achievement0Collect", "press Achievement1Collect");
         Assert.Equal("message", LastSound.name);
         Run("wait 1", "press Achievement1Collect");
         Assert.Equal("notUnlocked", LastSound.name);
         Run("wait 3");
-        Assert.Equal(20, PrefInfo.GetCoin());
+        Assert.Equal((0, hints + 1), (PrefInfo.GetCoin(), PrefInfo.GetTotalHint()));
         Assert.True(Shows("25/40"));
         Assert.Equal(1, PrefInfo.GetArchivementLevel(0));
     }
