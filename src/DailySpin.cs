@@ -14,8 +14,8 @@ public class DailySpin : Panel
     [SerializeField] private Button spinBtn;
 
     private float x = 1.1f;
-    bool check2 = true;
-    float check2Timer = 1f;
+    bool isHoldOver = true;
+    float holdTimer = 1f;
     private float rate = 1f;
     private int lastBlock = -1;
     private Vector3 velocity = new Vector3(0, 0, 0);
@@ -33,8 +33,8 @@ public class DailySpin : Panel
     private float currentMusicVol;
 
     private bool isSpinning;
-    private bool check;
-    private bool check3;
+    private bool isSlowedDown;
+    private bool isAtFullSpeed;
     private float startVel;
 
     void Start()
@@ -127,7 +127,7 @@ public class DailySpin : Panel
     {
         if (isSpinning)
         {
-            if (!check3)
+            if (!isAtFullSpeed)
             {
                 // Speed is added per frame, not per second: after n frames it is 0.05·n(n-1)/2,
                 // which reaches the 32°/frame cap on frame 37.
@@ -139,28 +139,28 @@ public class DailySpin : Panel
 
                 if (velocity.z >= 32)
                 {
-                    check2 = false;
-                    check3 = true;
+                    isHoldOver = false;
+                    isAtFullSpeed = true;
                     velocity.z = 32;
                 }
             }
             else
-            if (!check2)
+            if (!isHoldOver)
             {
                 // Holds full speed for the random 1–3 s chosen in DelaySpin.
-                if (check2Timer > 0)
+                if (holdTimer > 0)
                 {
-                    check2Timer -= Time.deltaTime;
+                    holdTimer -= Time.deltaTime;
                 }
                 else
                 {
-                    check2 = true;
-                    check = false;
+                    isHoldOver = true;
+                    isSlowedDown = false;
                 }
                 wheelTransform.localEulerAngles += velocity;
             }
             else
-            if (!check)
+            if (!isSlowedDown)
             {
                 // This equals 3/(x-1): 30°/frame at x = 1.1, dropping below 0.9 once x passes
                 // about 4.33, i.e. after roughly 3.2 s divided by rate.
@@ -170,7 +170,7 @@ public class DailySpin : Panel
 
                 if (velocity.z < 0.9f)
                 {
-                    check = true;
+                    isSlowedDown = true;
                 }
             }
             else
@@ -230,10 +230,10 @@ public class DailySpin : Panel
         // State is reset here so each spin starts from rest with a new hold time and slow-down
         // rate.
         isSpinning = true;
-        check = false;
-        check2 = true;
-        check3 = false;
-        check2Timer = UnityEngine.Random.Range(1f, 3f);
+        isSlowedDown = false;
+        isHoldOver = true;
+        isAtFullSpeed = false;
+        holdTimer = UnityEngine.Random.Range(1f, 3f);
         rate = UnityEngine.Random.Range(0.85f, 1.1f);
         velocity = Vector3.zero;
         x = 1.1f;
@@ -255,9 +255,9 @@ public class DailySpin : Panel
         // While the handle is deflected (read as 300–360°), the pointer still counts as the
         // previous slot, e.g. angle 92° with the handle at 320° gives index 1; -1 wraps to the
         // last prize.
-        int degree = (int)angle / 45;
-        int flag = (arrow < 360 && arrow > 300) ? 1 : 0;
-        int index = degree - flag;
+        int slot = (int)angle / 45;
+        int handleBack = (arrow < 360 && arrow > 300) ? 1 : 0;
+        int index = slot - handleBack;
 
         if (index < 0)
             index = prizes.Length - 1;
