@@ -139,7 +139,7 @@ public class LevelDataEditor : MonoBehaviour {
         if (Input.GetKeyDown(KeyCode.Q)) {
             PointerEventData ped = new PointerEventData(EventSystem.current);
             ped.position = Input.mousePosition;
-            myMouseDown(ped);
+            PickColor(ped);
 
             if (!fixColor) {
                 colorList.Add(picker.Color);
@@ -147,20 +147,20 @@ public class LevelDataEditor : MonoBehaviour {
             } else {
                 
                 Color[] colors=null;
-                Debug.Log("SET COLOR : "+countA + " " + countB);
-                if (countA<selectedLevelData.blocks.Count) {
-                    colors = selectedLevelData.blocks[countA].mainColors; 
+                Debug.Log("SET COLOR : "+blockIndex + " " + colorIndex);
+                if (blockIndex<selectedLevelData.blocks.Count) {
+                    colors = selectedLevelData.blocks[blockIndex].mainColors; 
                 } else {
                     return;
                 }
 
-                if (countB < colors.Length) {
-                    colors[countB] = picker.Color;
-                    countB++;
+                if (colorIndex < colors.Length) {
+                    colors[colorIndex] = picker.Color;
+                    colorIndex++;
                 }
-                if (countB >= colors.Length) {
-                    countB = 0;
-                    countA++;
+                if (colorIndex >= colors.Length) {
+                    colorIndex = 0;
+                    blockIndex++;
                 }
 
             }
@@ -168,8 +168,8 @@ public class LevelDataEditor : MonoBehaviour {
             totalColorText.text = "TOTAL COLOR:" + totalColor;
         }
     }
-    int countA = 0;
-    int countB = 0;
+    int blockIndex = 0;
+    int colorIndex = 0;
     [SerializeField]
     private bool fixColor=false;
     public void SetFixColor() {
@@ -246,18 +246,18 @@ public class LevelDataEditor : MonoBehaviour {
     Transform rect;
     private bool isDoneStocking;
 
-    void myMouseDown(PointerEventData dat) {
-        Vector2 resOut;
+    void PickColor(PointerEventData eventData) {
+        Vector2 localPoint;
         RectTransform ownRect = rect.GetComponent<RectTransform>();
-        Vector2 currentMousePos = dat.position;
+        Vector2 currentMousePos = eventData.position;
         
-        bool lok = RectTransformUtility.ScreenPointToLocalPointInRectangle(ownRect, currentMousePos, null, out resOut);
-        if(!lok) { return; }
+        bool hasLocalPoint = RectTransformUtility.ScreenPointToLocalPointInRectangle(ownRect, currentMousePos, null, out localPoint);
+        if(!hasLocalPoint) { return; }
         //HALF OF RECT
-        //at the end of running of this method, resOut is in local coordinates so I can use it like this:
-        int pixelX = (int)resOut.x;
+        //at the end of running of this method, localPoint is in local coordinates so I can use it like this:
+        int pixelX = (int)localPoint.x;
        
-        int pixelY = (int)resOut.y;
+        int pixelY = (int)localPoint.y;
         if(pixelX < 0) {
             pixelX = pixelX + (((int)ownRect.rect.width) / 2);
         } else {
