@@ -146,9 +146,9 @@ public class RewardEffect : MonoBehaviour
 
         // Grants one of the prize per landed icon, not per run.
         Controller.RewardHandler(1, type);
-        // The int overload of Random.Range excludes its upper bound, so this picks one of values
-        // 54 through 59.
-        SFX sfx = (SFX)Random.Range(54, 60);
+        // The int overload of Random.Range excludes its upper bound, so this picks one of
+        // coinSingle1 through coinSingle6.
+        SFX sfx = (SFX)Random.Range((int)SFX.coinSingle1, (int)SFX.coinSingle6 + 1);
         SoundManager.Instance.PlaySFX(sfx, 0.15f);
         sparkPs2.Play();
         t.gameObject.SetActive(false);
