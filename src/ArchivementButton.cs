@@ -58,7 +58,7 @@ using UnityEngine.UI;
 		}
 		progressText.text = string.Format("{0}/{1}" , Mathf.Min(archivement.currentProgress ,archivement.maxProgress  ) , archivement.maxProgress );
 		iconImage.sprite = archivement.iconSprite;
-		progressImage.fillAmount = (float)archivement.currentProgress / (float)archivement.maxProgress;
+		progressImage.fillAmount = (float)archivement.currentProgress / archivement.maxProgress;
 		if (archivement.currentProgress>= archivement.maxProgress) {
 			collectImage.color = new Color(0.24705882f,0.9f,0);
 			isReady = true;
@@ -84,7 +84,7 @@ using UnityEngine.UI;
 	public void SetUp(Archivement archivement  , ArchivementPanel panel) {
 		this.panel = panel;
 		this.archivement = archivement;
-		defaultMax = (int)archivement.maxProgress;
+		defaultMax = archivement.maxProgress;
 		nameText.text = string.Format( LanguageManager.Instance.LookUp("Archivement_"+archivement.id ) );
 	}
 }

@@ -62,7 +62,7 @@ public class ConfirmPurchasePanel : Panel
         {
             s = modeIconUnavailable[index];
             panelImage.sprite = panelUnavailableSprite[panelIndex];
-            buyButtonText.text = (string.Format("{0}", LanguageManager.Instance.LookUp("PurchasePanel_BuyMoreCoin_Text")));
+            buyButtonText.text = LanguageManager.Instance.LookUp("PurchasePanel_BuyMoreCoin_Text");
             priceText.text = string.Format(LanguageManager.Instance.LookUp("PurchasePanel_YoullNeed_Text"), (price - CoinManager.Instance.GetCoin()));
 
             // Listeners are replaced on every Show so one click runs only the action for the
@@ -74,7 +74,7 @@ public class ConfirmPurchasePanel : Panel
         {
             panelImage.sprite = panelAvailableSprite[panelIndex];
             priceText.text = price.ToString();
-            buyButtonText.text = (string.Format("{0}", LanguageManager.Instance.LookUp("BUYNOW_Text")));
+            buyButtonText.text = LanguageManager.Instance.LookUp("BUYNOW_Text");
 
             b.onClick.RemoveAllListeners();
             b.onClick.AddListener(OnAccept);

@@ -42,7 +42,7 @@ public class ConfirmPurchasePanel2 : Panel
         if (CoinManager.Instance.GetCoin() < price)
         {
             iconImage.sprite = iconUnavailable;
-            buyButtonText.text = (string.Format("{0}", LanguageManager.Instance.LookUp("PurchasePanel_BuyMoreCoin_Text")));
+            buyButtonText.text = LanguageManager.Instance.LookUp("PurchasePanel_BuyMoreCoin_Text");
             priceText.text = string.Format(LanguageManager.Instance.LookUp("PurchasePanel_YoullNeed_Text"), (price - CoinManager.Instance.GetCoin()));
 
             // Replacing the listeners keeps the button bound only to the action that matches the
@@ -54,7 +54,7 @@ public class ConfirmPurchasePanel2 : Panel
         {
             iconImage.sprite = iconAvailable;
             priceText.text = price.ToString();
-            buyButtonText.text = (string.Format("{0}", LanguageManager.Instance.LookUp("BUYNOW_Text")));
+            buyButtonText.text = LanguageManager.Instance.LookUp("BUYNOW_Text");
 
             b.onClick.RemoveAllListeners();
             b.onClick.AddListener(OnAccept);

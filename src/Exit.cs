@@ -19,8 +19,7 @@ public class Exit : MonoBehaviour, OnBack {
         SoundManager.Instance.PlaySFX(SFX.popUpOpen, 1f);
         gameObject.active = true;
 
-        int playTime = 0;
-        playTime = (int)Time.timeSinceLevelLoad / 60;
+        int playTime = (int)Time.timeSinceLevelLoad / 60;
 
         text.text = String.Format(LanguageManager.Instance.LookUp("Exit_PlayTime_Text"), playTime);
     }

@@ -17,8 +17,7 @@ public class LoadingGameTitle : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        Transform temp=transform;
-        list = new List<Transform>(temp.GetComponentsInChildren<Transform>());
+        list = new List<Transform>(GetComponentsInChildren<Transform>());
         list.Remove(transform);
 
 

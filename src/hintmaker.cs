@@ -36,17 +36,17 @@ public class hintmaker : MonoBehaviour
         {
             if (Input.GetMouseButtonDown(0))
             {
-                currentA.transform.position = (Vector2)GetMousePosition();
+                currentA.transform.position = GetMousePosition();
             }
             else if (Input.GetMouseButton(0))
             {
-                currentB.transform.position = (Vector2)GetMousePosition();
+                currentB.transform.position = GetMousePosition();
             }
         }
     }
 
     public static Vector2 GetMousePosition()
     {
-        return (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        return Camera.main.ScreenToWorldPoint(Input.mousePosition);
     }
 }
