@@ -17,7 +17,7 @@ public class DailySpin : Panel
     bool isHoldOver = true;
     float holdTimer = 1f;
     private float rate = 1f;
-    private int lastBlock = -1;
+    private int lastSlot = -1;
     private Vector3 velocity = new Vector3(0, 0, 0);
 
     [SerializeField] private Transform wheelTransform;
@@ -188,18 +188,18 @@ public class DailySpin : Panel
                 wheelTransform.localEulerAngles += velocity;                
             }
 
-            // b is the slot position; the handle dips towards -45° during the first 20% of each
-            // slot, e.g. 4.5° into a slot gives -45°, and from 9° on it is back at 0.
-            float b = wheelTransform.localEulerAngles.z / 45f;
-            float a = Mathf.Sin(Mathf.Clamp(b - (int)b, 0, 0.2f) / 0.2f * Mathf.PI) * -45;
+            // slot is the wheel position in slots; the handle dips towards -45° during the first 20%
+            // of each slot, e.g. 4.5° into a slot gives -45°, and from 9° on it is back at 0.
+            float slot = wheelTransform.localEulerAngles.z / 45f;
+            float handleAngle = Mathf.Sin(Mathf.Clamp(slot - (int)slot, 0, 0.2f) / 0.2f * Mathf.PI) * -45;
 
-            handle.localEulerAngles = new Vector3(0, 0, a);
+            handle.localEulerAngles = new Vector3(0, 0, handleAngle);
 
             // The tick sound plays once each time the wheel crosses a slot boundary.
-            if (lastBlock != (int)b)
+            if (lastSlot != (int)slot)
             {
                 SoundManager.Instance.PlaySFX(SFX.spin, 0.1f);
-                lastBlock = (int)b;
+                lastSlot = (int)slot;
             }
         }
     }
@@ -319,16 +319,16 @@ public class DailySpin : Panel
         // Labels start at -22.5° and step 45°, which centres each one in its slot. Children are
         // paired with prizes in order, and icons are indexed by PrizeType value.
         Vector3 step = new Vector3(0, 0, -22.5f);
-        int a = 0;
+        int index = 0;
 
         foreach (Transform t in content)
         {
-            Prize p = prizes[a];
+            Prize p = prizes[index];
             t.localEulerAngles = step;
             step.z -= 45f;
             t.GetChild(0).GetComponent<Text>().text = p.amount.ToString();
             t.GetChild(1).GetComponent<Image>().sprite = iconSprites[(int)p.type];
-            a++;
+            index++;
         }
 
         // Initial binding; OnRewardGetSpin and OnSpinSucceed later replace it.
